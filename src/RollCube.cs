@@ -310,3 +310,12 @@ public class RollCube : MonoBehaviour
         return point + rotatedDirection;
     }
 }
+
+/// <summary>
+/// Whether the block stands on end or lies flat.
+/// </summary>
+public enum status
+{
+    vertical,
+    horizontal
+}
