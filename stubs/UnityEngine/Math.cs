@@ -123,23 +123,23 @@ namespace UnityEngine
         {
             get
             {
-                float sinX = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
-                float ax = MathF.Asin(sinX);
-                float ay = Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z));
-                float az = 0;
-                if (MathF.Abs(sinX) < 0.9999f)
+                float m10 = 2 * (x * y + w * z);
+                float m11 = 1 - 2 * (x * x + z * z);
+                float cosX = MathF.Sqrt(m10 * m10 + m11 * m11);
+                float ax = Mathf.Atan2(2 * (w * x - y * z), cosX);
+                if (cosX < 0.001f)
                 {
-                    ay = Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    az = Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                    return new Vector3(Degrees(ax), Degrees(Mathf.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z))), 0);
                 }
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
+                float ay = Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                return new Vector3(Degrees(ax), Degrees(ay), Degrees(Mathf.Atan2(m10, m11)));
             }
         }
 
         private static float Degrees(float radians)
         {
             float degrees = radians * Mathf.Rad2Deg % 360;
-            return degrees < 0 ? degrees + 360 : degrees;
+            return degrees < 0 ? degrees + 360 : 0f + degrees;
         }
     }
 

@@ -181,6 +181,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         internal GameObject Clone(Transform parent, Dictionary<Object, Object> copies)
         {
             var copy = new GameObject(name) { activeSelf = false };
