@@ -75,7 +75,11 @@ public static class Program
                 Input.SetAxis("Mouse ScrollWheel", Number(words[1]));
                 break;
             case "ui":
-                EventSystem.current.pointerOverGameObject = words[1] == "on" || (words[1] == "off" ? false : throw new FormatException("ui takes on or off"));
+                if (words[1] != "on" && words[1] != "off")
+                {
+                    throw new FormatException("ui takes on or off");
+                }
+                EventSystem.current.pointerOverGameObject = words[1] == "on";
                 break;
             case "view":
                 MethodInfo view = typeof(CameraOrbit).GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)

@@ -4,7 +4,6 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-
 /// <summary>
 /// Each test starts as the example starts: fresh settings, a fresh scene, and its first frame.
 /// </summary>
