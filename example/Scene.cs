@@ -25,14 +25,7 @@ public static class Scene
     {
         Player.Clear();
         new GameObject("SingletonManager").AddComponent<SingletonManager>();
-        ManagerTrackingBoxMat mats = new GameObject("ManagerTrackingBoxMat").AddComponent<ManagerTrackingBoxMat>();
-        foreach (FieldInfo field in typeof(ManagerTrackingBoxMat).GetFields())
-        {
-            if (field.FieldType == typeof(Material))
-            {
-                field.SetValue(mats, new Material { name = field.Name });
-            }
-        }
+        NameMaterials(new GameObject("ManagerTrackingBoxMat").AddComponent<ManagerTrackingBoxMat>());
         new GameObject("EventSystem").AddComponent<EventSystem>();
 
         GameObject cameraObject = new GameObject("Main Camera");
@@ -56,10 +49,7 @@ public static class Scene
         }
         slot.parkingCarOBJ = Child("ParkingCar", apa.apaPrefab).transform;
         slot.skinnedMeshRenderer = Child("SlotMesh", apa.apaPrefab).AddComponent<SkinnedMeshRenderer>();
-        slot.material_V = new Material { name = "material_V" };
-        slot.material_H = new Material { name = "material_H" };
-        slot.material_V_Occupied = new Material { name = "material_V_Occupied" };
-        slot.material_H_Occupied = new Material { name = "material_H_Occupied" };
+        NameMaterials(slot);
         slot.occupyStatusOBJ = Child("OccupyStatus", apa.apaPrefab).transform;
 
         // Built inactive and activated once its parts are set, as a loaded scene runs OnEnable.
@@ -99,6 +89,20 @@ public static class Scene
         new GameObject("MC_CreateMatCap").AddComponent<MC_CreateMatCap>().screenshotCamera = cameraObject.GetComponent<Camera>();
         new GameObject("TrackingBoxProperty_Ladar").AddComponent<TrackingBoxProperty_Ladar>();
         Assets = new ScriptableObject[] { new LEVELMAPDATA { name = "LevelMaps" }, new RadarActionerror { name = "RadarActionErrorTableData" } };
+    }
+
+    /// <summary>
+    /// Gives each Material field of component a material named after the field.
+    /// </summary>
+    private static void NameMaterials(Component component)
+    {
+        foreach (FieldInfo field in component.GetType().GetFields())
+        {
+            if (field.FieldType == typeof(Material))
+            {
+                field.SetValue(component, new Material { name = field.Name });
+            }
+        }
     }
 
     private static GameObject Child(string name, GameObject parent)
