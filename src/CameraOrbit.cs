@@ -96,7 +96,7 @@ public class CameraOrbit : MonoBehaviour
                     // distance is always pulled into distanceMin..distanceMax.
                     distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * ManageData.instance.MouseScrollWhellSpeed, distanceMin, distanceMax);
                 }
-                // Distance 30.5 gives 30.5/369.5·0.94+0.06 ≈ 0.138.
+                // Distance 30.5 gives the smallest size, 0.06.
                 ManageData.instance.PointCloudSize = MapValue(distance, 30.5f, 400f, 0.06f, 1.0f);
 
 
@@ -125,7 +125,7 @@ public class CameraOrbit : MonoBehaviour
                 // In top view zoom is the orthographic half-height, so distance 25 shows 50 units
                 // vertically.
                 _camera.orthographicSize = distance;
-                // Distance 25 gives 25/397·0.94+0.06 ≈ 0.119 point size.
+                // Distance 25 gives 22/397·0.94+0.06 ≈ 0.112 point size.
                 ManageData.instance.PointCloudSize = MapValue(distance, 3f, 400f, 0.06f, 1.0f);
                 SingletonManager.Instance.InvokeMethod("Switch_testMesh", MapValue(distance, 3f, 400f, 0.15f, 0.75f));
             }
@@ -133,12 +133,12 @@ public class CameraOrbit : MonoBehaviour
         }
     }
     /// <summary>
-    /// Divides value by the input range width without subtracting inputMin, so value == inputMin
-    /// already gives more than outputMin. Abs turns negative results positive.
+    /// Maps value linearly from inputMin..inputMax to outputMin..outputMax. Abs turns negative
+    /// results positive.
     /// </summary>
     private float MapValue(float value, float inputMin, float inputMax, float outputMin, float outputMax)
     {
-        return System.Math.Abs((value / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
+        return System.Math.Abs(((value - inputMin) / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
     }
     public static float ClampAngle(float angle, float min, float max)
     {
@@ -197,6 +197,7 @@ public class CameraOrbit : MonoBehaviour
         ManageData.instance.LockView = false;
 
         ManageData.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
         _camera.fieldOfView = 45;
     }
@@ -218,6 +219,7 @@ public class CameraOrbit : MonoBehaviour
         ManageData.instance.LockView = false;
 
         ManageData.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
         _camera.fieldOfView = 45;
     }
@@ -238,6 +240,7 @@ public class CameraOrbit : MonoBehaviour
         ManageData.instance.View3D_2D = 3;
         ManageData.instance.LockView = false;
         ManageData.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
     }
     public void Switch_View_Top_50()

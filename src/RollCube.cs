@@ -216,13 +216,13 @@ public class RollCube : MonoBehaviour
                 {
                     playerGroupBoxs[i].position =
                         RotateAroundPoint_Z(playerGroupBoxs[i].position, initPointOBJV3, angleToRotate);
-                    RotateBoxSelf_Z(playerGroupBoxs[i], 90f);
+                    RotateBoxSelf_Z(playerGroupBoxs[i], targetAngle);
                 }
                 else
                 {
                     playerGroupBoxs[i].position =
                         RotateAroundPoint_X(playerGroupBoxs[i].position, initPointOBJV3, angleToRotate);
-                    RotateBoxSelf_X(playerGroupBoxs[i], 90f);
+                    RotateBoxSelf_X(playerGroupBoxs[i], targetAngle);
                 }
             }
         }

@@ -431,10 +431,10 @@ public class TrackingBoxProperty : MonoBehaviour
                 // and the status.
                 is_showTrackBox = Singleton<ManageData>.instance.Is_DisPlay_TrackingBox_type0 && moving_status != 2
                     || Singleton<ManageData>.instance.Is_DisPlay_FreeSpaceSOD && moving_status == 2 && !TrackBox.activeInHierarchy;  //避免相机点云覆盖
-                // The label and the predicted path appear only together with the box and the
-                // trajectory flag.
-                is_showIDText = is_showTrackBox && Singleton<ManageData>.instance.Is_ShowTrackTrajectory;
-                is_ShowMotionPath = is_showIDText;
+                // The label appears with the box when IDs or type tags are on; the predicted path
+                // with the box and the trajectory flag.
+                is_showIDText = is_showTrackBox && (Singleton<ManageData>.instance.Is_TrackingBox_Show_ObjID || Singleton<ManageData>.instance.Is_TrackingBox_Show_TypeTag);
+                is_ShowMotionPath = is_showTrackBox && Singleton<ManageData>.instance.Is_ShowTrackTrajectory;
 
                 if (is_ShowMotionPath)
                 {

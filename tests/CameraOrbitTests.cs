@@ -29,12 +29,13 @@ public class CameraOrbitTests : SceneTest
         Near(90, 270, 0, Pose.eulerAngles);
         Assert.True(Camera.main.orthographic);
         Assert.Equal(78f, Camera.main.orthographicSize);
-        Assert.Equal(0.268f, mesh.level, 0.001f);
+        Assert.Equal(0.263f, mesh.level, 0.001f);
         Assert.Equal((2, true, 100), (ManageData.instance.View3D_2D, ManageData.instance.LockView, ManageData.instance.ViewDistanceStatus));
 
         Run("view Switch_View_Right", "frames 1");
         Near(10, 270, 0, Pose.eulerAngles);
         Near(-2.03f, 1.597f, 0, Pose.position);
+        Assert.False(Camera.main.orthographic);
         Assert.Equal(45f, Camera.main.fieldOfView);
         Assert.Equal((3, false, 2), (ManageData.instance.View3D_2D, ManageData.instance.LockView, ManageData.instance.ViewDistanceStatus));
     }
@@ -61,13 +62,13 @@ public class CameraOrbitTests : SceneTest
     {
         Run("view Switch_View_Persp", "scroll -100", "frames 1");
         Near(-7, 3.9f, 3.9f, Pose.position + Pose.forward * 400);
-        Assert.Equal(1.078f, ManageData.instance.PointCloudSize, 0.001f);
+        Assert.Equal(1f, ManageData.instance.PointCloudSize, 0.001f);
         Run("scroll 100", "frames 1");
         Near(-7, 3.9f, 3.9f, Pose.position + Pose.forward * 0.5f);
 
         Run("view Switch_View_Top", "scroll -1", "frames 1");
         Assert.Equal(35f, Camera.main.orthographicSize);
-        Assert.Equal(0.143f, ManageData.instance.PointCloudSize, 0.001f);
+        Assert.Equal(0.136f, ManageData.instance.PointCloudSize, 0.001f);
     }
 
     [Fact]

@@ -8,10 +8,10 @@ public class RollCubeTests : SceneTest
     /// pivots to the new footprint.
     /// </summary>
     [Theory]
-    [InlineData("W", 1, 0, 2, 0, 2.5f, 0.5f, 0.5f, -0.5f, 0, 90)]
+    [InlineData("W", 1, 0, 2, 0, 2.5f, 0.5f, 0.5f, -0.5f, 0, 270)]
     [InlineData("S", -1, 0, -2, 0, -0.5f, 0.5f, -2.5f, -0.5f, 0, 90)]
     [InlineData("A", 0, 1, 0, 2, 0.5f, 2.5f, -0.5f, 0.5f, 90, 0)]
-    [InlineData("D", 0, -1, 0, -2, 0.5f, -0.5f, -0.5f, -2.5f, 90, 0)]
+    [InlineData("D", 0, -1, 0, -2, 0.5f, -0.5f, -0.5f, -2.5f, 270, 0)]
     public void KeyRollsTheBlockAQuarterTurnAboutTheGroundPivot(string key, float x0, float z0, float x1, float z1, float ax, float az, float bx, float bz, float turnX, float turnZ)
     {
         RollCube roll = Object.FindObjectOfType<RollCube>();

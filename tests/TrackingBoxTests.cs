@@ -72,8 +72,10 @@ public class TrackingBoxTests : SceneTest
     [Fact]
     public void LabelShowsTheIdOrTheTypeLetterAsTheFlagsSay()
     {
-        Run("set Is_ShowTrackTrajectory true", "set Is_TrackingBox_Show_ObjID true");
-        Assert.Equal("7", Track("\"dataType\":0,\"ClassificationType\":4" + Path).ID_text.text);
+        Run("set Is_TrackingBox_Show_ObjID true");
+        TrackingBoxProperty track = Track("\"dataType\":0,\"ClassificationType\":4" + Path);
+        Assert.Equal(("7", true, false), (track.ID_text.text, track.ID_text.gameObject.activeSelf, track.lineRenderer.gameObject.activeSelf));
+        Run("set Is_ShowTrackTrajectory true");
         Run("set Is_TrackingBox_Show_TypeTag true");
         Assert.Equal("", Track("\"dataType\":4,\"ClassificationType\":4" + Path).ID_text.text);
         Run("set Is_TrackingBox_Show_ObjID false");
