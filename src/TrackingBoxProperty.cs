@@ -408,11 +408,11 @@ public class TrackingBoxProperty : MonoBehaviour
     private void Setyaw(TrackingBox trackingBox)
     {
         yaw = trackingBox.Yaw;
-        // Yaw is in radians; 57.29578 converts to degrees, and it is negated because of the
+        // Yaw is in radians, so it is turned into degrees, and negated because of the
         // mirrored axes. The box is tipped -90 on X, and the car model gets +90 to line up its
         // forward axis.
-        TrackBox.transform.localEulerAngles = new Vector3(-90, -yaw * 57.29578f, 0);
-        CarPrefab.localEulerAngles = new Vector3(0, -yaw * 57.29578f + 90, 0);
+        TrackBox.transform.localEulerAngles = new Vector3(-90, -yaw * Mathf.Rad2Deg, 0);
+        CarPrefab.localEulerAngles = new Vector3(0, -yaw * Mathf.Rad2Deg + 90, 0);
     }
     private void IsShowTrackBox(TrackingBox trackingBox)
     {
