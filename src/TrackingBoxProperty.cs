@@ -54,10 +54,6 @@ public class TrackingBoxProperty : MonoBehaviour
     #region
     private bool is_TransparencyCar;
 
-    public TrackingBoxProperty()
-    {
-    }
-
     public bool Is_TransparencyCar
     {
         get
